@@ -918,7 +918,13 @@ namespace DeskClear
         /// <returns>パブリックデスクトップパス</returns>
         public static string GetCommonDesktopFolder()
         {
-            return Environment.GetFolderPath(Environment.SpecialFolder.CommonDesktopDirectory);
+            string sDir = Environment.GetFolderPath(Environment.SpecialFolder.CommonDesktopDirectory);
+            //共通デスクトップが無い環境では %PUBLIC%\Desktop
+            if (string.IsNullOrEmpty(sDir))
+            {
+                sDir = Path.Combine(Environment.GetEnvironmentVariable("PUBLIC"), "Desktop");
+            }
+            return sDir;
         }
 
     }

@@ -182,7 +182,7 @@ namespace DeskClear
 			// A Start report sets the range 0..Count; later Cur values must stay within it or
 			// setting Value throws.
 			DeskClear.Report oReport = (DeskClear.Report)e.UserState;
-			if (oReport.Status == DeskClear.ReportStatus.Start) {
+			if (oReport.Status == DeskClear.ReportStatus.START) {
 				progressBar.Minimum = 0;
 				progressBar.Maximum = oReport.Count;
 				progressBar.Value = 0;
@@ -201,7 +201,7 @@ namespace DeskClear
 			string sCaption = Properties.Resources.CAPTION_INFO;
 			MessageBoxIcon iIcon = MessageBoxIcon.Asterisk;
 
-			if (oResult.Result == DeskClear.ResultStatus.Success) {
+			if (oResult.Result == DeskClear.ResultStatus.OK) {
 				sMsg = Properties.Resources.MSG_OK;
 			} else if (oResult.Result == DeskClear.ResultStatus.Cancel) {
 				sMsg = Properties.Resources.MSG_CANCEL;
@@ -296,7 +296,7 @@ namespace DeskClear
 			
 			if (string.IsNullOrEmpty(Properties.Settings.Default.BackupFolder)) {
 				// First run, or nothing saved: default to a folder on the desktop itself.
-				txtBackupDIr.Text = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory) + "\\" + Properties.Resources.DEFALT_DSTFOLDER;
+				txtBackupDIr.Text = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory), Properties.Resources.DEFALT_DSTFOLDER);
 			} else {
 				txtBackupDIr.Text = Properties.Settings.Default.BackupFolder;
 			}
