@@ -169,8 +169,7 @@ namespace DeskClear.Tests
                     using (var f = Ui.OpenMain())
                     using (var m = new Modal())
                     {
-                        Ui.Get<Button>(f, "btnRun").PerformClick();
-                        Ui.PumpUntil(() => m.Messages.Count > 0);
+                        Ui.ClickRun(f, m);
                         Assert.Equal(new[] { R.MSG_OK }, m.Messages);
                         Assert.Equal(8, Ui.Get<ProgressBar>(f, "progressBar").Maximum);
                         Assert.True(Ui.Get<Button>(f, "btnRun").Visible);
@@ -207,8 +206,7 @@ namespace DeskClear.Tests
                     using (var m = new Modal())
                     {
                         Ui.Get<TextBox>(f, "txtBackupDIr").Text = d.Backup;
-                        Ui.Get<Button>(f, "btnRun").PerformClick();
-                        Ui.PumpUntil(() => m.Messages.Count > 0);
+                        Ui.ClickRun(f, m);
                         string[] oLines = m.Messages.Single().Split(new[] { "\r\n" }, StringSplitOptions.None);
                         Assert.Equal(R.MSG_ERROR, oLines[0]);
                         Assert.Equal(new[] { "a.txt:", "b.txt:" }, oLines.Skip(1).Select(s => s.Substring(0, 6)).OrderBy(s => s));
@@ -278,8 +276,7 @@ namespace DeskClear.Tests
                         Ui.Get<CheckBox>(f, "checkCDate").Checked = true;
                         Ui.Get<CheckBox>(f, "checkFolderShort").Checked = true;
                         Ui.Get<ListBox>(f, "listExFiles").Items.Add("keep.txt");
-                        Ui.Get<Button>(f, "btnRun").PerformClick();
-                        Ui.PumpUntil(() => m.Messages.Count > 0);
+                        Ui.ClickRun(f, m);
                     }
                     Properties.Settings.Default.Reload();
                     using (var f = new FormMain())
@@ -310,8 +307,7 @@ namespace DeskClear.Tests
                         using (var m = new Modal())
                         {
                             Ui.Get<TextBox>(f, "txtBackupDIr").Text = d.Backup;
-                            Ui.Get<Button>(f, "btnRun").PerformClick();
-                            Ui.PumpUntil(() => m.Messages.Count > 0);
+                            Ui.ClickRun(f, m);
                         }
                     });
                     Assert.True(File.Exists(Path.Combine(d.Backup, "Apps", "app.exe")));

@@ -121,6 +121,15 @@ namespace DeskClear.Tests
             return oForm;
         }
 
+        /// <summary>
+        /// 開始を押し、結果のメッセージボックスが閉じられるまで待つ
+        /// </summary>
+        public static void ClickRun(Form i_oForm, Modal i_oModal)
+        {
+            Get<Button>(i_oForm, "btnRun").PerformClick();
+            PumpUntil(() => i_oModal.Messages.Count > 0);
+        }
+
         public static T Get<T>(Control i_oParent, string i_sName) where T : Control
         {
             return (T)i_oParent.Controls.Find(i_sName, true).Single();
