@@ -302,9 +302,8 @@ namespace DeskClear
         /// <returns>フォルダーならTrue</returns>
         private bool IsFolder(string i_sPath)
         {
-            // This throws if the path does not exist, for example for a shortcut with a dead
-            // target. The exception ends the whole run through Start's catch.
-            return File.GetAttributes(i_sPath).HasFlag(FileAttributes.Directory);
+            // 存在しないパス（リンク先のないショートカットなど）はフォルダーではない
+            return Directory.Exists(i_sPath);
         }
 
         /// <summary>

@@ -24,8 +24,8 @@ namespace DeskClear.Tests
         }
 
         [Theory]
-        [InlineData(DeskClear.ExcludeFlag.Shortcut, "app.lnk,dir.lnk,doc.lnk")]
-        [InlineData(DeskClear.ExcludeFlag.AppShortcut, "app.lnk")]
+        [InlineData(DeskClear.ExcludeFlag.Shortcut, "app.lnk,dir.lnk,doc.lnk,gone.lnk")]
+        [InlineData(DeskClear.ExcludeFlag.AppShortcut, "app.lnk,gone.lnk")]
         [InlineData(DeskClear.ExcludeFlag.FolderShortcut, "dir.lnk")]
         [InlineData(DeskClear.ExcludeFlag.File, "f.txt,p.txt")]
         [InlineData(DeskClear.ExcludeFlag.Folder, "d")]
@@ -41,6 +41,7 @@ namespace DeskClear.Tests
                 d.Shortcut(d.User, "app.lnk", d.File(d.Root, "tool.exe"));
                 d.Shortcut(d.User, "dir.lnk", Path.Combine(d.Root, "target"));
                 d.Shortcut(d.User, "doc.lnk", d.File(d.Root, "note.txt"));
+                d.Shortcut(d.User, "gone.lnk", Path.Combine(d.Root, "gone.exe"));
                 d.File(d.Public, "p.txt");
 
                 Assert.Equal(DeskClear.ResultStatus.OK, Clear(d, i_eFlag, false, i_oNames).Result);
