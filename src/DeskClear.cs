@@ -256,6 +256,11 @@ namespace DeskClear
 
                 ret.Result = ResultStatus.Error;
                 ret.ErrorMessage = ex.Message;
+                //ログファイルが作れなかった場合は記録せずに返す
+                if (!File.Exists(_logPath))
+                {
+                    return ret;
+                }
                 LogLF($"エラー:{ret.ErrorMessage}");
 
                 //エラー終了
@@ -674,7 +679,7 @@ namespace DeskClear
 
                 //進捗通知
                 report.Cur++;
-                worker.ReportProgress(report.Cur, report);
+                worker.ReportProgress(report.Cur, new Report { Status = report.Status, Cur = report.Cur });
             }
 
             return ret;

@@ -42,7 +42,8 @@ namespace DeskClear
             this.UseWaitCursor = true;
 
             //リスト色付けが綺麗に反映しない問題対応
-            listView.SmallImageList = new ImageList();
+            components = new System.ComponentModel.Container();
+            listView.SmallImageList = new ImageList(components);
             listView.SmallImageList.ImageSize = new Size(1, 20);
 
             // With no custom sorter, the Sorting property sorts by item text, so rows appear
@@ -90,7 +91,7 @@ namespace DeskClear
                 if (sExt == DeskClear.SHORTCUT_EXT)
                 {
                     //ショートカットファイルは拡張子削る
-                    item.Text = sName.Replace(DeskClear.SHORTCUT_EXT, "");
+                    item.Text = System.IO.Path.GetFileNameWithoutExtension(sName);
                 }
                 else
                 {
@@ -126,7 +127,7 @@ namespace DeskClear
                 if (sExt == DeskClear.SHORTCUT_EXT)
                 {
                     //ショートカットファイルは拡張子削る
-                    item.Text = sName.Replace(DeskClear.SHORTCUT_EXT, "");
+                    item.Text = System.IO.Path.GetFileNameWithoutExtension(sName);
                 }
                 else
                 {

@@ -23,7 +23,7 @@ namespace DeskClear
 		}
 
 		// WebView2初期化
-		private async void InitializeAsync()
+		private async System.Threading.Tasks.Task InitializeAsync()
 		{
 			//キャッシュの保存先ディレクトリを明示
 			var sTempPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), nameof(DeskClear));
@@ -66,6 +66,7 @@ namespace DeskClear
 					listExFiles.Items.Add(_oExcludeFile[iCnt]);
 				}
 			}
+			oForm.Dispose();
 		}
 
 		// 開始ボタン
@@ -114,15 +115,16 @@ namespace DeskClear
 		}
 
 		// フォームロード
-		private void FormMain_Load(object sender, EventArgs e) {
+		private async void FormMain_Load(object sender, EventArgs e) {
 
 			// Web初期化
-			InitializeAsync();
+			System.Threading.Tasks.Task oWebInit = InitializeAsync();
 
 			// 画面をセッティングから読みこみ
 			SettingToControlAll();
 
-			// 広告表示
+			// 広告表示（初期化で指定した環境を使うため、その完了を待つ）
+			await oWebInit;
 			webView.Source = new System.Uri("https://www.valnetra.example/diffcp/index.html", System.UriKind.Absolute);
 		}
 
@@ -146,9 +148,10 @@ namespace DeskClear
 
 			// .lnkを表示をしない
 			string sStr = ((ListBox)sender).Items[e.Index].ToString();
-			// Display only: every occurrence of the shortcut extension is removed, but the stored
-			// item keeps it.
-			sStr = sStr.Replace(DeskClear.SHORTCUT_EXT, "");
+			// Display only: a trailing shortcut extension is removed, but the stored item keeps it.
+			if (System.IO.Path.GetExtension(sStr) == DeskClear.SHORTCUT_EXT) {
+				sStr = System.IO.Path.GetFileNameWithoutExtension(sStr);
+			}
 
 			// デフォルトの文字位置
 			Rectangle oRec = new Rectangle(e.Bounds.X, e.Bounds.Y, e.Bounds.Width, e.Bounds.Height);

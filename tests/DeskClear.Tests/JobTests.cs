@@ -210,6 +210,12 @@ namespace DeskClear.Tests
                         string[] oLines = m.Messages.Single().Split(new[] { "\r\n" }, StringSplitOptions.None);
                         Assert.Equal(R.MSG_ERROR, oLines[0]);
                         Assert.Equal(new[] { "a.txt:", "b.txt:" }, oLines.Skip(1).Select(s => s.Substring(0, 6)).OrderBy(s => s));
+
+                        //作れない退避先フォルダーもエラーとして知らせる
+                        Ui.Get<TextBox>(f, "txtBackupDIr").Text = Path.Combine(d.Backup, "データファイル", "sub");
+                        m.Messages.Clear();
+                        Ui.ClickRun(f, m);
+                        Assert.StartsWith(R.MSG_ERROR + "\r\n", m.Messages.Single());
                     }
                 });
                 Assert.True(File.Exists(Path.Combine(d.Backup, "Office書類", "c.docx")));
