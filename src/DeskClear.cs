@@ -273,13 +273,13 @@ namespace DeskClear
         /// <summary>
         /// 除外フラグとリストに反映して、ファイルかどうかを判定
         /// </summary>
-        /// <param name="_oExcludeFile">除外ファイルリスト</param>
+        /// <param name="i_oExcludeFile">除外ファイルリスト</param>
         /// <param name="i_sPath">対象ファイルパス</param>
         /// <returns>除外するならTrue</returns>
-        private bool IsExclude(List<string> _oExcludeFile, string i_sPath)
+        private bool IsExclude(List<string> i_oExcludeFile, string i_sPath)
         {
             // This is an exact, case-sensitive match on the name only, with no directory.
-            if (_oExcludeFile.Exists(item => item == i_sPath))
+            if (i_oExcludeFile.Exists(item => item == i_sPath))
             {
                 return true;
             }
@@ -360,7 +360,7 @@ namespace DeskClear
 
             // Creating the shortcut object only reads the existing .lnk file; nothing is saved. A
             // shortcut with no file target yields an empty string.
-            return ((IWshShortcut)shell.CreateShortcut(i_sShortcutPath)).TargetPath.ToString();
+            return ((IWshShortcut)shell.CreateShortcut(i_sShortcutPath)).TargetPath;
         }
 
         /// <summary>
@@ -459,7 +459,7 @@ namespace DeskClear
                 bool isShortcut = IsShortcut(target);
 
                 //退避対象外判定
-                if ((i_eFlag & ExcludeFlag.File) > 0 && !IsShortcut(target))
+                if ((i_eFlag & ExcludeFlag.File) > 0 && !isShortcut)
                 {
                     //ファイルは現在対象。（ショートカットは除外するが）
                     continue;
